@@ -66,8 +66,8 @@ sealed class CheckCurves : MonoBehaviour
 
 	void OnWrongWayChanged( LapCounter.TargetData _data, bool _value )
 	{
-		// Counts every switch into wrong-way for any racer, not only the player, and never resets.
-		if( _value )
+		// Counts every switch of the player into wrong-way, and never resets.
+		if( _data.target.gameObject.name == "You" && _value )
 			contWrong++;
 	}
 

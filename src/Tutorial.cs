@@ -111,6 +111,7 @@ public class Tutorial : MonoBehaviour
 			localBounds.SetMinMax( min, max );
 			tutorialUIControl.SetBounds( localBounds );
 			tutorialPointer.SetBounds( localBounds );
+			rectangleMarker.SetBounds( localBounds );
 		}
 	}
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Held by the scene; the tutorials use only its object, transform and enabled.
+/// </summary>
+public class DeliveryManager : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A pop-up with no buttons, dismissed by its caller.
+/// </summary>
+public class LoadingPopUp : TRN2PopUp
+{
+}
