@@ -9,7 +9,6 @@ namespace UnityEngine
 		public Vector2(float _x, float _y) { x = _x; y = _y; }
 		public static implicit operator Vector3(Vector2 _v) { return new Vector3(_v.x, _v.y, 0f); }
 		public static implicit operator Vector2(Vector3 _v) { return new Vector2(_v.x, _v.y); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
@@ -35,10 +34,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 _a, float _f) { return new Vector3(_a.x * _f, _a.y * _f, _a.z * _f); }
 		public static Vector3 operator *(float _f, Vector3 _a) { return _a * _f; }
 		public static Vector3 operator /(Vector3 _a, float _f) { return new Vector3(_a.x / _f, _a.y / _f, _a.z / _f); }
-		public static bool operator ==(Vector3 _a, Vector3 _b) { return (_a - _b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector3 _a, Vector3 _b) { return !(_a == _b); }
-		public override bool Equals(object _o) { return _o is Vector3 && this == (Vector3)_o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
 		public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")"; }
 	}
 
@@ -78,7 +73,7 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 _center, Vector3 _size) { center = _center; extents = _size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } set { SetMinMax(value, max); } }
 		public Vector3 max { get { return center + extents; } set { SetMinMax(min, value); } }
 		public void SetMinMax(Vector3 _min, Vector3 _max) { extents = (_max - _min) * 0.5f; center = _min + extents; }
@@ -123,7 +118,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
-		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1f) { }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 	}
 
