@@ -119,13 +119,10 @@ public static class Scene
 			return "nothing";
 		BoxCollider box = t.tutorialUIControl.GetComponent<BoxCollider>();
 		Vector2 centre = t.tutorialCamera.WorldToScreenPoint(box.transform.TransformPoint(box.center));
-		return Object.FindObjectsOfType<BoxCollider>().Where(c => Seen(c) != null && Seen(c).depth < t.tutorialCamera.depth)
-			.OrderBy(c => Vector3.Distance(centre, (Vector2)Seen(c).WorldToScreenPoint(c.transform.TransformPoint(c.center)))).First().name;
-	}
-
-	static Camera Seen(Collider _c)
-	{
-		return Object.FindObjectsOfType<Camera>().FirstOrDefault(k => (k.cullingMask & (1 << _c.gameObject.layer)) != 0);
+		Camera[] cameras = Object.FindObjectsOfType<Camera>().Where(k => k.depth < t.tutorialCamera.depth).ToArray();
+		return Object.FindObjectsOfType<BoxCollider>()
+			.Select(c => new { c, cam = cameras.FirstOrDefault(k => (k.cullingMask & (1 << c.gameObject.layer)) != 0) }).Where(x => x.cam != null)
+			.OrderBy(x => Vector3.Distance(centre, (Vector2)x.cam.WorldToScreenPoint(x.c.transform.TransformPoint(x.c.center)))).First().c.name;
 	}
 
 	public static string Dimmed()
