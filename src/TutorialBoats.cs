@@ -69,6 +69,7 @@ public class TutorialBoats : MonoBehaviour
 
 	private void OnCareerButtonClicked( int _idx, Transform _option )
 	{
+		menuBottomBar.onOptionClicked -= OnCareerButtonClicked;
 		GameAnalytics.NewDesignEvent("Tutorial:11:PushButtonMap_1");
 		tutorial.SetTarget( null, null, null );
 		GameAnalytics.NewDesignEvent("Tutorial:12:ShowPupUp_4");
@@ -82,7 +83,6 @@ public class TutorialBoats : MonoBehaviour
 				Tutorial.Disable( tierNode.transform );
 				Tutorial.Enable( tierNode.BoatRace.transform );
 				GameAnalytics.NewDesignEvent("Tutorial:14:ShowMap_1");
-				// These handlers are never unsubscribed.
 				tierNode.BoatRace.onTouch += OnBoatRacesButtonClicked;
 			});
 		});
@@ -91,6 +91,7 @@ public class TutorialBoats : MonoBehaviour
 
 	private void OnBoatRacesButtonClicked( BoundingBoxButton _button )
 	{
+		tierNode.BoatRace.onTouch -= OnBoatRacesButtonClicked;
 		GameAnalytics.NewDesignEvent("Tutorial:15:PushFirstRace");
 		GameAnalytics.NewDesignEvent("Tutorial:16:ShowComeOn_1");
 		tutorial.SetTarget( camera2D, goButton, goButton.gameObject );

@@ -61,6 +61,7 @@ public class TutorialBosses : MonoBehaviour
 
 	private void OnCareerButtonClicked( int _idx, Transform _option )
 	{
+		menuBottomBar.onOptionClicked -= OnCareerButtonClicked;
 		GameAnalytics.NewDesignEvent("Tutorial:32:PushButtonMap_2");
 		tutorial.SetTarget( null, null, null );
 		// Boss nodes are hidden a frame later, after the map opens, and shown again when the
@@ -141,6 +142,7 @@ public class TutorialBosses : MonoBehaviour
 
 	private void OnF1RacesButtonClicked( BoundingBoxButton _button )
 	{
+		_button.onTouch -= OnF1RacesButtonClicked;
 		GameAnalytics.NewDesignEvent("Tutorial:40:PushBossRace_1");
 		GameAnalytics.NewDesignEvent("Tutorial:41:ShowComeOn_2");
 		tutorial.SetTarget( camera2D, goButton, goButton.gameObject );

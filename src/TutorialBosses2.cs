@@ -67,8 +67,8 @@ public class TutorialBosses2 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Highlights only the career button; the handler stays subscribed, so each later career click
-	/// calls it again.
+	/// Highlights only the career button; the handler stays subscribed until it removes itself, else
+	/// each later career click calls it again.
 	/// </summary>
 	protected void WaitCareerClick(MenuBottomBar.OnOptionClicked _onCareerButtonClicked)
 	{
@@ -101,6 +101,7 @@ public class TutorialBosses2 : MonoBehaviour
 
 	void OnCareerButtonClicked(int _idx, Transform _option)
 	{
+		menuBottomBar.onOptionClicked -= OnCareerButtonClicked;
 		tutorial.SetTarget(null, null, null);
 
 		tutorial.ShowCharacterPopUp(CharacterPopUp.Character.Mechanic, "MESSAGE_TUTORIAL_BOSS2_FOCUS", () =>

@@ -88,6 +88,7 @@ public class TutorialDailyRaces : MonoBehaviour
 
 	void OnDailyRacesClicked(BoundingBoxButton _button)
 	{
+		tierNode.DailyRace.onTouch -= OnDailyRacesClicked;
 		tutorial.SetTarget(camera2D, goButton, goButton.gameObject);
 		Tutorial.Disable(tierNode.F1Boss.transform);
 		Tutorial.Enable(goButton.transform);

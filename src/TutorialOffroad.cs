@@ -77,14 +77,13 @@ public class TutorialOffroad : MonoBehaviour
 			tutorial.SetTarget(camera2D, menuBottomBar, careerButton);
 			Tutorial.Disable(menuBottomBar, careerButton);
             GameAnalytics.NewDesignEvent("Tutorial:10:PushPupUp_3");
-            // Stays subscribed, so a second career click would show the popup and add the race
-            // handler again.
             menuBottomBar.onOptionClicked += OnCareerButtonClicked;
 		});
 	}
 
 	void OnCareerButtonClicked(int _idx, Transform _option)
 	{
+        menuBottomBar.onOptionClicked -= OnCareerButtonClicked;
         GameAnalytics.NewDesignEvent("Tutorial:11:PushButtonMap_1");
         tutorial.SetTarget(null, null, null);
         GameAnalytics.NewDesignEvent("Tutorial:12:ShowPupUp_4");
@@ -108,6 +107,7 @@ public class TutorialOffroad : MonoBehaviour
     //When the racing button is pressed, and we're waiting for a click on "GO"
     void OnOffroadRacesButtonClicked(BoundingBoxButton _button)
     {
+        tierNode.OffroadRace.onTouch -= OnOffroadRacesButtonClicked;
         GameAnalytics.NewDesignEvent("Tutorial:15:PushFirstRace");
         GameAnalytics.NewDesignEvent("Tutorial:16:ShowComeOn_1");
         tutorial.SetTarget(camera2D, goButton, goButton.gameObject);

@@ -83,6 +83,7 @@ public class TutorialRacingSeries : MonoBehaviour
 
 	void OnCareerButtonClicked(int _idx, Transform _option)
 	{
+        menuBottomBar.onOptionClicked -= OnCareerButtonClicked;
         GameAnalytics.NewDesignEvent("Tutorial:11:PushButtonMap_1");
         tutorial.SetTarget(null, null, null);
         GameAnalytics.NewDesignEvent("Tutorial:12:ShowPupUp_4");
@@ -103,6 +104,7 @@ public class TutorialRacingSeries : MonoBehaviour
     //When the racing button is pressed, and we're waiting for a click on "GO"
     void OnF1RacesButtonClicked(BoundingBoxButton _button)
     {
+        f1RacesButton.onTouch -= OnF1RacesButtonClicked;
         GameAnalytics.NewDesignEvent("Tutorial:15:PushFirstRace");
         GameAnalytics.NewDesignEvent("Tutorial:16:ShowComeOn_1");
         tutorial.SetTarget(camera2D, goButton, goButton.gameObject);

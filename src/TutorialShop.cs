@@ -387,14 +387,13 @@ public class TutorialShop : MonoBehaviour
 	
 	public void OnF1BossButtonClicked(BoundingBoxButton _button)
 	{
+		_button.onTouch -= OnF1BossButtonClicked;
 		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Tutorial:78:PushBossRace_2");
 		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Tutorial:79:ShowComeOn_3");
 		tutorial.SetTarget (camera2D, goButton, goButton.gameObject);
 		Tutorial.Enable (goButton.transform);
 		Tutorial.Disable (tierNode);
 		
-		// Added each time the boss button is touched, so repeated touches stack more handlers on
-		// the go button.
 		goButton.onTouch += OnGoClicked;
 	}
 	

@@ -52,6 +52,8 @@ public class TutorialShop2 : MonoBehaviour
 	
 	public void Begin()
 	{
+		tutorial = (Instantiate(tutorialPrefab) as GameObject).GetComponent<Tutorial>();
+		tutorial.transform.parent = transform;
 		tutorial.ShowCharacterPopUp(CharacterPopUp.Character.Mechanic, "MESSAGE_TUTORIAL_SHOP_2_GOOD_JOB", delegate
 		{
 			tutorial.SetTarget(camera2D, menuBottomBar, workshopButton);
@@ -144,6 +146,7 @@ public class TutorialShop2 : MonoBehaviour
 	
 	public void OnOffroadBossButtonClicked(BoundingBoxButton _button)
 	{
+		offroadBossButton.onTouch -= OnOffroadBossButtonClicked;
 		tutorial.SetTarget (camera2D, goButton, goButton.gameObject);
 		Tutorial.Enable (goButton.transform);
 		Tutorial.Disable (tierNode);

@@ -37,9 +37,9 @@ public class TutorialUIControl : UIControl
 		{
 			Ray ray = targetCamera.ScreenPointToRay( InputHandler.Touches[0].position );
 			RaycastHit hit;
-			// The same touch ray is cast against the target's own collider to find the hit point
-			// the target would have gotten.
-			targetUIControl.GetComponent<Collider>().Raycast( _collisionInfo.touchRay, out hit, Mathf.Infinity );
+			// The touch, as the target's camera sees it, is cast against the target's own collider to
+			// find the hit point the target would have gotten.
+			targetUIControl.GetComponent<Collider>().Raycast( ray, out hit, Mathf.Infinity );
 			InputManager.TouchInfo _touchInfo = _collisionInfo.touchInfo;
 			// The drag plane and offset are set only for the target's first touch, so a touch
 			// already in progress keeps its reference.

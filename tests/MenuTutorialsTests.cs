@@ -26,6 +26,7 @@ public class MenuTutorialsTests
 		Assert.Equal(new[] { _race }, Get<TierNode>("tierNode").gameObject.GetComponentsInChildren<BoundingBoxButton>(false).Select(b => b.name));
 		Tap(_race);
 		Shows("none", "Go");
+		Assert.True(Get<BoundingBoxButton>(_race).relativeHitPosition.magnitude < 1f, "the race button gets the hit on itself");
 	}
 
 	[Theory]
