@@ -79,10 +79,9 @@ public class TutorialBosses : MonoBehaviour
 			tierNode.F1Boss.gameObject.SetActive( true );
 			tierNode.OffroadBoss.gameObject.SetActive( true );
 			tierNode.BoatBoss.gameObject.SetActive( true );
-			System.Action action = OnBossIntroFinished;
 			TierIntro tierIntro = new GameObject("TierIntro").AddComponent<TierIntro>();
 			// Tier 0 intro; the pointer step starts only when the intro reports it has finished.
-			tierIntro.Begin( menuState2, 0, true, action );
+			tierIntro.Begin( menuState2, 0, true, OnBossIntroFinished );
 		});
 	}
 

@@ -36,7 +36,7 @@ public class TutorialBosses2 : MonoBehaviour
 			// Refill one fuel unit when empty so the guided race can actually be started.
 			if (Blackboard.Instance.gasMeter.GetNumUnits() == 0) Blackboard.Instance.gasMeter.FillOneUnit();
 
-			tutorial = ((GameObject)Instantiate(tutorialPrefab)).GetComponent<Tutorial>();
+			tutorial = Instantiate(tutorialPrefab).GetComponent<Tutorial>();
 			tutorial.transform.parent = transform;
 			tutorial.SetMenuCamera(menuCameraController, tutorial.tutorialCamera.transform, "Tutorial");
 

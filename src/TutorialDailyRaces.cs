@@ -39,7 +39,7 @@ public class TutorialDailyRaces : MonoBehaviour
 			menuState2.stateCareer.careerMap.tierNodes[0].autoSelect = false;
 			if (Blackboard.Instance.gasMeter.GetNumUnits() == 0) Blackboard.Instance.gasMeter.FillOneUnit();
 
-			tutorial = ((GameObject)Instantiate(tutorialPrefab)).GetComponent<Tutorial>();
+			tutorial = Instantiate(tutorialPrefab).GetComponent<Tutorial>();
 			tutorial.transform.parent = transform;
 			tutorial.SetMenuCamera(menuCameraController, tutorial.tutorialCamera.transform, "Tutorial");
 

@@ -37,7 +37,7 @@ public class TutorialOffroad : MonoBehaviour
             menuState2.stateCareer.careerMap.tierNodes[0].autoSelect = false;
             if (Blackboard.Instance.gasMeter.GetNumUnits() == 0) Blackboard.Instance.gasMeter.FillOneUnit();
 
-            tutorial = ((GameObject)Instantiate(tutorialPrefab)).GetComponent<Tutorial>();
+            tutorial = Instantiate(tutorialPrefab).GetComponent<Tutorial>();
             tutorial.transform.parent = transform;
             tutorial.SetMenuCamera(menuCameraController, tutorial.tutorialCamera.transform, "Tutorial");
 
@@ -55,9 +55,9 @@ public class TutorialOffroad : MonoBehaviour
 
                 // Only the off-road race stays active in the tier node; every other child is
                 // hidden.
-                foreach (var childTransform in tierNode.transform)
+                foreach (Transform childTransform in tierNode.transform)
                 {
-                    ((Transform)childTransform).gameObject.SetActive(childTransform == tierNode.OffroadRace.transform);
+                    childTransform.gameObject.SetActive(childTransform == tierNode.OffroadRace.transform);
                 }
             });
 

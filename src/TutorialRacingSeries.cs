@@ -39,7 +39,7 @@ public class TutorialRacingSeries : MonoBehaviour
             menuState2.stateCareer.careerMap.tierNodes[0].autoSelect = false;
             if (Blackboard.Instance.gasMeter.GetNumUnits() == 0) Blackboard.Instance.gasMeter.FillOneUnit();
 
-            tutorial = ((GameObject)Instantiate(tutorialPrefab)).GetComponent<Tutorial>();
+            tutorial = Instantiate(tutorialPrefab).GetComponent<Tutorial>();
             tutorial.transform.parent = transform;
             tutorial.SetMenuCamera(menuCameraController, tutorial.tutorialCamera.transform, "Tutorial");
 
@@ -53,9 +53,9 @@ public class TutorialRacingSeries : MonoBehaviour
 
                 // Only f1RacesButton stays active; its sibling buttons are hidden for the
                 // tutorial.
-                foreach (var childTransform in tierNode)
+                foreach (Transform childTransform in tierNode)
                 {
-                    ((Transform)childTransform).gameObject.SetActive(childTransform == f1RacesButton.transform);
+                    childTransform.gameObject.SetActive(childTransform == f1RacesButton.transform);
                 }
             });
 

@@ -75,7 +75,7 @@ public class TutorialShop : MonoBehaviour
 			if (Blackboard.Instance.gasMeter.GetNumUnits() == 0)
 				Blackboard.Instance.gasMeter.FillOneUnit ();
 
-			tutorial = (Instantiate(tutorialPrefab) as GameObject).GetComponent<Tutorial>();
+			tutorial = Instantiate(tutorialPrefab).GetComponent<Tutorial>();
 			tutorial.transform.parent = transform;
 			tutorial.SetMenuCamera(menuCameraController, tutorial.tutorialCamera.transform, "Tutorial");
 			

@@ -52,7 +52,7 @@ public class TutorialShop2 : MonoBehaviour
 	
 	public void Begin()
 	{
-		tutorial = (Instantiate(tutorialPrefab) as GameObject).GetComponent<Tutorial>();
+		tutorial = Instantiate(tutorialPrefab).GetComponent<Tutorial>();
 		tutorial.transform.parent = transform;
 		tutorial.ShowCharacterPopUp(CharacterPopUp.Character.Mechanic, "MESSAGE_TUTORIAL_SHOP_2_GOOD_JOB", delegate
 		{
