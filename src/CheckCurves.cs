@@ -19,7 +19,7 @@ sealed class CheckCurves : MonoBehaviour
 	#region PRIVATE_MEMBERS
 	private LapCounter lapCounter;
 	private int lap;
-	private int contWrong;
+	private int wrongWayCount;
 	private int position;
 	private bool lapCompleted;
 	#endregion
@@ -47,7 +47,7 @@ sealed class CheckCurves : MonoBehaviour
 		if( !lapCompleted && other.gameObject.name == "You" && lap < 3 )
 		{
 			// Example: nTutorial 5 on the second lap (lap 1) gives step 14 and "Lap_2".
-			GameAnalytics.NewDesignEvent("Tutorial:" + ( nTutorial + 9 * lap ) + ":Lap_" + ( lap + 1 ) + "_" + nomenclature + ":OppositeDirection", contWrong );
+			GameAnalytics.NewDesignEvent("Tutorial:" + ( nTutorial + 9 * lap ) + ":Lap_" + ( lap + 1 ) + "_" + nomenclature + ":OppositeDirection", wrongWayCount );
 			// Position is sent as one-based.
 			GameAnalytics.NewDesignEvent("Tutorial:" + ( nTutorial + 9 * lap ) + ":Lap_" + ( lap + 1 ) + "_" + nomenclature + ":Position", position + 1 );
 			lapCompleted = true;
@@ -68,7 +68,7 @@ sealed class CheckCurves : MonoBehaviour
 	{
 		// Counts every switch of the player into wrong-way, and never resets.
 		if( _data.target.gameObject.name == "You" && _value )
-			contWrong++;
+			wrongWayCount++;
 	}
 
 	void OnPositionChanged( LapCounter.TargetData _data, int _position )

@@ -85,7 +85,7 @@ public class Tutorial : MonoBehaviour
 			Transform t = targetCollider.transform;
 			// All eight corners are transformed, so a rotated target still gets a box that fully
 			// encloses it.
-			Vector3[] localPoints = new Vector3[]
+			Vector3[] worldPoints = new Vector3[]
 			{
 				t.TransformPoint( new Vector3( localBounds.min.x, localBounds.min.y, localBounds.min.z ) ),
 				t.TransformPoint( new Vector3( localBounds.min.x, localBounds.min.y, localBounds.max.z ) ),
@@ -99,7 +99,7 @@ public class Tutorial : MonoBehaviour
 			// Starting at the float extremes lets the first corner set both min and max.
 			Vector3 min = new Vector3( float.MaxValue, float.MaxValue, float.MaxValue );
 			Vector3 max = new Vector3( float.MinValue, float.MinValue, float.MinValue );
-			foreach( Vector3 point in localPoints )
+			foreach( Vector3 point in worldPoints )
 			{
 				Vector3 point2D = TRN2Utils.GetTargetOnPlaneFromCamera( targetCamera, tutorialCamera, new Plane( transform.forward, transform.position ), point );
 				min.Set( Mathf.Min( min.x, point2D.x ), Mathf.Min( min.y, point2D.y ), Mathf.Min( min.z, point2D.z ) );

@@ -29,11 +29,11 @@ public class TutorialDailyRaces : MonoBehaviour
 		}
 
 		//Check if the tutorial should play
-		SaveGame.CareerProgression.TierProgression careerProgression = Blackboard.Instance.saveGame.careerProgression.GetTierProgression(0);
+		SaveGame.CareerProgression.TierProgression tierProgression = Blackboard.Instance.saveGame.careerProgression.GetTierProgression(0);
 		// Sums the three boss stages of tier 0, e.g. stages 1, 2 and 0 give 3 bosses beaten.
-		int nBosesBeat = careerProgression.f1BossStage.bossStage + careerProgression.offroadBossStage.bossStage + careerProgression.boatBossStage.bossStage;
+		int nBossesBeaten = tierProgression.f1BossStage.bossStage + tierProgression.offroadBossStage.bossStage + tierProgression.boatBossStage.bossStage;
 		if (Blackboard.Instance.saveGame.tutorialInfo.mainTutorialState == SaveGame.TutorialInfo.MaintutorialState.Done &&
-			!Blackboard.Instance.saveGame.dailyRacesEnabled && nBosesBeat >= Blackboard.Instance.gameParams.numBossesToUnlockDailyRaces)
+			!Blackboard.Instance.saveGame.dailyRacesEnabled && nBossesBeaten >= Blackboard.Instance.gameParams.numBossesToUnlockDailyRaces)
 		{
 			// Turns off auto-selection on tier 0 so the tutorial decides what gets focused.
 			menuState2.stateCareer.careerMap.tierNodes[0].autoSelect = false;

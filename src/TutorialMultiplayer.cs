@@ -22,8 +22,8 @@ public class TutorialMultiplayer : MonoBehaviour
 	
 	void Start ()
 	{
-		SaveGame.CareerProgression.TierProgression careerProgression = Blackboard.Instance.saveGame.careerProgression.GetTierProgression(0);
-		int nBosesBeat = careerProgression.f1BossStage.bossStage + careerProgression.offroadBossStage.bossStage + careerProgression.boatBossStage.bossStage;
+		SaveGame.CareerProgression.TierProgression tierProgression = Blackboard.Instance.saveGame.careerProgression.GetTierProgression(0);
+		int nBossesBeaten = tierProgression.f1BossStage.bossStage + tierProgression.offroadBossStage.bossStage + tierProgression.boatBossStage.bossStage;
 		Destroy(gameObject);
 	}
 
@@ -39,15 +39,15 @@ public class TutorialMultiplayer : MonoBehaviour
 				tutorial.SetTarget(camera3D, tierNode.Multiplayer, tierNode.Multiplayer.gameObject);
 				Tutorial.Disable(tierNode.transform);
 				Tutorial.Enable(tierNode.Multiplayer.transform);
-				tierNode.Multiplayer.onTouch += OnDailyRacesClicked;
+				tierNode.Multiplayer.onTouch += OnMultiplayerClicked;
 			});
 		});
 	}
 
-	void OnDailyRacesClicked(BoundingBoxButton _button)
+	void OnMultiplayerClicked(BoundingBoxButton _button)
 	{
 		//Prevent the user to continue
-		tierNode.Multiplayer.onTouch -= OnDailyRacesClicked;
+		tierNode.Multiplayer.onTouch -= OnMultiplayerClicked;
 		// Either answer ends up in OnGoButtonClicked: OK after pointing at the go button, the
 		// other choice right away.
 		CharacterPopUp.ShowCharacterPopUpOKCancel(CharacterPopUp.Character.Mechanic, "MESSAGE_TUTORIAL_MULTIPLAYER_FACEBOOK", "MNU_BTN_OK", "GACHA_SEE_LATER", delegate

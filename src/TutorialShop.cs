@@ -56,7 +56,7 @@ public class TutorialShop : MonoBehaviour
 	/// Counts presses of the back button after the sticker purchase; only the first three send
 	/// analytics events.
 	/// </summary>
-	private int cont = 0;
+	private int backPressCount = 0;
 	
 	//---
 	
@@ -318,13 +318,13 @@ public class TutorialShop : MonoBehaviour
 			tutorial.SetTarget(camera2D, backButon, backButon.gameObject);
 			Tutorial.Enable(backButon.transform);
 			
-			onBackButtonClicked = OnBackFromDecalClciked;
+			onBackButtonClicked = OnBackFromDecalClicked;
 		});
 	}
 	
-	public void OnBackFromDecalClciked()
+	public void OnBackFromDecalClicked()
 	{
-		switch (cont) {
+		switch (backPressCount) {
 		case 0:
 			GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Tutorial:73:PushButtonGoBack_2");
 			break;
@@ -335,7 +335,7 @@ public class TutorialShop : MonoBehaviour
 			GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Tutorial:75:PushButtonGoBack_4");
 			break;
 		}
-		cont++;
+		backPressCount++;
 		// Checked a frame later so the menu state change caused by the back button has taken
 		// effect. If the main menu is not reached yet, the back button stays the target and this
 		// handler runs again.
